@@ -164,6 +164,7 @@ namespace PelviRel
             // 
             this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList.Images.AddStrip(new System.Drawing.Bitmap(2 * 16, 16));
             this.imageList.Images.SetKeyName(0, "Camera.png");
             this.imageList.Images.SetKeyName(1, "Photo.png");
             // 

@@ -102,6 +102,7 @@ namespace PelviRel
             // 
             this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
             this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+            this.imageList.Images.AddStrip(new System.Drawing.Bitmap(3 * 16, 16));
             this.imageList.Images.SetKeyName(0, "Scanners.png");
             this.imageList.Images.SetKeyName(1, "ScannerItems.png");
             this.imageList.Images.SetKeyName(2, "ScannerTimeZones.png");

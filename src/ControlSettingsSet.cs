@@ -180,6 +180,7 @@ public class ControlSettingsSet : ControlModule
         // 
         this.imageList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList.ImageStream")));
         this.imageList.TransparentColor = System.Drawing.Color.Transparent;
+        this.imageList.Images.AddStrip(new System.Drawing.Bitmap(6 * 16, 16));
         this.imageList.Images.SetKeyName(0, "Properties.png");
         this.imageList.Images.SetKeyName(1, "Users.png");
         this.imageList.Images.SetKeyName(2, "Groups.png");

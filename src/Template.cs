@@ -528,7 +528,7 @@ namespace PelviRel
         public static void DrawPdfText( XGraphics g, Font f, string text, HorizontalAlignment alligment, int x, int y, int width, int height )
         {
             XPdfFontOptions options = new XPdfFontOptions( PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.Automatic );
-            XFont font = new XFont( f.Name, f.Size * 1.389f, f.Bold ? XFontStyle.Bold : XFontStyle.Regular, options );
+            XFont font = new XFont( f.Name, f.Size * 1.389f, f.Bold ? XFontStyleEx.Bold : XFontStyleEx.Regular, options );
             XTextFormatter textFormatter = new XTextFormatter( g );
 
             switch ( alligment )
@@ -550,7 +550,7 @@ namespace PelviRel
         public static void DrawPdfText( XGraphics g, Font f, string text, StringAlignment alligment, int x, int y, int width, int height )
         {
             XPdfFontOptions options = new XPdfFontOptions( PdfSharp.Pdf.PdfFontEncoding.Unicode, PdfSharp.Pdf.PdfFontEmbedding.Automatic );
-            XFont font = new XFont( f.Name, f.Size * 1.389f, f.Bold ? XFontStyle.Bold : XFontStyle.Regular, options );
+            XFont font = new XFont( f.Name, f.Size * 1.389f, f.Bold ? XFontStyleEx.Bold : XFontStyleEx.Regular, options );
             XTextFormatter textFormatter = new XTextFormatter( g );
             SizeF textSize = Helper.MeasureText( text, f );
 
