@@ -247,6 +247,16 @@ namespace PelviRel
             Dispose();
         }
 
+        /// <summary>
+        /// The resize handle stays in the bottom-right corner.
+        /// </summary>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            if (pictureBoxNWSE != null)
+                pictureBoxNWSE.Location = new Point(ClientSize.Width - 9, ClientSize.Height - 9);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -278,7 +288,6 @@ namespace PelviRel
             pictureBoxMove.TabStop = false;
             pictureBoxMove.MouseMove += new MouseEventHandler(move);
             // pictureBoxNWSE
-            pictureBoxNWSE.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             pictureBoxNWSE.BackColor = Color.FromArgb(140, 140, 140);
             pictureBoxNWSE.BackgroundImage = Properties.Resources.ResizeNWSE;
             pictureBoxNWSE.BackgroundImageLayout = ImageLayout.Center;

@@ -134,19 +134,17 @@ namespace PelviRel
             toolStripPrint.Text = "Drukuj";
             toolStripPrint.Click += new EventHandler(toolStripPrint_Click);
             // toolStripPrev
-            toolStripPrev.DisplayStyle = ToolStripItemDisplayStyle.Image;
             toolStripPrev.Image = Properties.Resources.MenuItemPrev;
             toolStripPrev.Name = "toolStripPrev";
-            toolStripPrev.ToolTipText = "Poprzednia strona";
+            toolStripPrev.Text = "Poprzednia";
             toolStripPrev.Click += new EventHandler(toolStripPrev_Click);
             // toolStripPage
             toolStripPage.Name = "toolStripPage";
             toolStripPage.Text = "Strona 1 z 1";
             // toolStripNext
-            toolStripNext.DisplayStyle = ToolStripItemDisplayStyle.Image;
             toolStripNext.Image = Properties.Resources.MenuItemNext;
             toolStripNext.Name = "toolStripNext";
-            toolStripNext.ToolTipText = "Następna strona";
+            toolStripNext.Text = "Następna";
             toolStripNext.Click += new EventHandler(toolStripNext_Click);
             // toolStripZoom
             toolStripZoom.DropDownStyle = ComboBoxStyle.DropDownList;

@@ -232,22 +232,23 @@ namespace PelviRel
         }
 
         /// <summary>
-        /// Runs a command on the main database: the number of rows, or -1 on error.
+        /// Runs a command on the main database; false on error.
         /// </summary>
-        internal static int Execute(SqlCommand command)
+        internal static bool Execute(SqlCommand command)
         {
             lock (mLock)
             {
                 try
                 {
-                    if (!CheckConnection()) return -1;
+                    if (!CheckConnection()) return false;
                     command.Connection = mConnection;
-                    return command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
+                    return true;
                 }
                 catch (Exception exc)
                 {
                     SetError(exc.Message);
-                    return -1;
+                    return false;
                 }
                 finally
                 {
@@ -311,7 +312,7 @@ namespace PelviRel
 
         public static bool ExecuteEmployee(string sql)
         {
-            return Execute(new SqlCommand(sql)) != -1;
+            return Execute(new SqlCommand(sql));
         }
 
         public static object ExecuteScalarEmployee(string sql)
@@ -364,7 +365,7 @@ namespace PelviRel
             }
             command.CommandText = "update " + table + " set " + set + " where Id=@Id";
             command.Parameters.AddWithValue("@Id", mId);
-            if (Execute(command) == -1) return false;
+            if (!Execute(command)) return false;
             SetBase(data);
             return true;
         }
@@ -377,7 +378,7 @@ namespace PelviRel
             SqlCommand command = new SqlCommand("update " + table + " set " + fields[index] + "=@Value where Id=@Id");
             command.Parameters.AddWithValue("@Value", (object)mData[index] ?? DBNull.Value);
             command.Parameters.AddWithValue("@Id", mId);
-            if (Execute(command) == -1) return false;
+            if (!Execute(command)) return false;
             if (mBase != null) mBase[index] = mData[index];
             return true;
         }
@@ -387,14 +388,14 @@ namespace PelviRel
         /// </summary>
         protected bool Update(string table, string set)
         {
-            return Execute(new SqlCommand("update " + table + " set " + set)) != -1;
+            return Execute(new SqlCommand("update " + table + " set " + set));
         }
 
         protected bool Delete(string table)
         {
             SqlCommand command = new SqlCommand("delete from " + table + " where Id=@Id");
             command.Parameters.AddWithValue("@Id", mId);
-            return Execute(command) != -1;
+            return Execute(command);
         }
 
         #endregion
@@ -544,7 +545,7 @@ namespace PelviRel
             else
                 parameter.Value = DBNull.Value;
             command.Parameters.AddWithValue("@Id", mId);
-            return Execute(command) != -1;
+            return Execute(command);
         }
 
         #endregion

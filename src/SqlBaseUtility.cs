@@ -99,7 +99,7 @@ namespace PelviRel
                     SqlCommand command = new SqlCommand("backup database " + Name(database) + " to disk = @File");
                     command.Parameters.AddWithValue("@File", file);
                     command.CommandTimeout = 0;
-                    if (SqlBase.Execute(command) == -1) throw new Exception(SqlBase.mError);
+                    if (!SqlBase.Execute(command)) throw new Exception(SqlBase.mError);
                     files.Add(file);
                 }
                 Cursor.Current = Cursors.Default;

@@ -3,6 +3,9 @@ using System.Data.SqlClient;
 using System.Drawing;
 using Xunit;
 
+// The tests share the program's static lists and settings, so they run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace PelviRel.Tests
 {
     /// <summary>
@@ -24,15 +27,25 @@ namespace PelviRel.Tests
             using (SqlConnection connection = new SqlConnection(mServer.ToString()))
                 connection.Open();
 
-            string suffix = DateTime.Now.ToString("MMddHHmmssfff");
-            mCreated = SqlBaseUtility.Create(mServer, "Expert" + suffix, "PelviRel", "Expert" + suffix, "ExpertPhoto" + suffix);
-            Settings.mBaseSource = mServer.DataSource;
-            Settings.mBaseUser = "Expert" + suffix;
-            Settings.mBasePassword = "PelviRel";
-            Settings.mBaseExpert = "Expert" + suffix;
-            Settings.mBaseExpertPhoto = "ExpertPhoto" + suffix;
+            mName = "Expert" + DateTime.Now.ToString("MMddHHmmssfff");
+            mCreated = SqlBaseUtility.Create(mServer, mName, "PelviRel", mName, mName + "Photo");
+            Apply();
             SqlBase.Init();
             SqlBase.InitPhoto();
+        }
+
+        readonly string mName;
+
+        /// <summary>
+        /// Sets the connection settings to the new login and databases (other tests change them).
+        /// </summary>
+        public void Apply()
+        {
+            Settings.mBaseSource = mServer.DataSource;
+            Settings.mBaseUser = mName;
+            Settings.mBasePassword = "PelviRel";
+            Settings.mBaseExpert = mName;
+            Settings.mBaseExpertPhoto = mName + "Photo";
         }
 
         static string Env(string name, string value)
@@ -53,6 +66,7 @@ namespace PelviRel.Tests
         public DataTests(SqlServerFixture fixture)
         {
             mFixture = fixture;
+            mFixture.Apply();
         }
 
         [Fact]
@@ -182,16 +196,15 @@ namespace PelviRel.Tests
         [Fact]
         public void WrongPasswordIsRefused()
         {
-            string password = Settings.mBasePassword;
             try
             {
-                Settings.mBasePassword = password + "x";
+                Settings.mBasePassword += "x";
                 Assert.False(SqlBase.Init());
                 Assert.NotEqual("", SqlBase.mError);
             }
             finally
             {
-                Settings.mBasePassword = password;
+                mFixture.Apply();
                 Assert.True(SqlBase.Init());
             }
         }
