@@ -194,12 +194,12 @@ namespace PelviRel
         }
 
         /// <summary>
-        /// Replaces mList with the rows matching the given condition. mFrom and mTo are left as
-        /// they were.
+        /// Replaces mList with the rows matching the given condition and drops the cached range,
+        /// so the next Select reads the table again.
         /// </summary>
         public static void SelectWhere(string where)
         {
-            mList.Clear();
+            SelectClear();
             if (Select(mTable, mFields, where))
             {
                 while (Read())

@@ -87,6 +87,7 @@ namespace PelviRel
 				// The row is refreshed from cCamera.mCamera after OK, then redrawn, so the list is
 				// not re-sorted.
 				UpdateRow( ( DataViewRow )cDataView.mSelectedItem, cCamera );
+				cCamera.Set( cCamera.mCamera );
 				cDataView.DrawRow( ( DataViewRow )cDataView.mSelectedItem );
 			}
 		}

@@ -64,6 +64,7 @@ namespace PelviRel
             cDataView.EventEdit = new EventHandler(Edit);
 
             LoadData();
+            Template.CreateMenu(this, contextMenuStrip);
         }
 
         public void LoadData()
@@ -408,12 +409,12 @@ namespace PelviRel
 
         private void menuItemPrintPreview_Click(object sender, EventArgs e)
         {
-
+            Template.PrintPreview(GetTemplateActiveFullname());
         }
 
         private void menuItemPrint_Click(object sender, EventArgs e)
         {
-
+            Template.Print(GetTemplateActiveFullname(), false);
         }
 
         #region  SCANNERS
@@ -595,10 +596,10 @@ namespace PelviRel
             switch (data)
             {
                 case "#numer": return cDataView.mRows[row].mCells[0].mText;
-                case "#pracownik": return cDataView.mRows[row].mCells[1].mText;
-                case "#ostOdbicie": return cDataView.mRows[row].mCells[2].mText;
-                case "#ostTryb": return cDataView.mRows[row].mCells[3].mText;
-                case "#liczbaOdbić": return cDataView.mRows[row].mCells[4].mText;
+                case "#pracownik": return cDataView.mRows[row].mCells[2].mText;
+                case "#ostOdbicie": return cDataView.mRows[row].mCells[3].mText;
+                case "#ostTryb": return cDataView.mRows[row].mCells[4].mText;
+                case "#liczbaOdbić": return cDataView.mRows[row].mCells[7].mText;
                 default: return "";
             }
         }

@@ -366,10 +366,10 @@ public partial class ControlEmployees : ControlModule
             // Rows are read from the grid in its current sort order, and the column indexes match
             // the order set in Init.
             case "#pracownik"   : return cDataView.mRows[row].mCells[0].mText;
-            case "#numer"       : return cDataView.mRows[row].mCells[1].mText;
+            case "#nrKadrowy"   : return cDataView.mRows[row].mCells[1].mText;
             case "#grupa"       : return cDataView.mRows[row].mCells[2].mText;
             case "#stanowisko"  : return cDataView.mRows[row].mCells[3].mText;
-            case "#karta"       : return cDataView.mRows[row].mCells[4].mText;
+            case "#karty"       : return cDataView.mRows[row].mCells[4].mText;
             default             : return "";
         }
     }

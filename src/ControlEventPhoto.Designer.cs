@@ -29,7 +29,7 @@ namespace PelviRel
 		private long mGroupUpdated = 0;
 		private long mEmployeeUpdated = 0;
 		private long mScannerUpdated = 0;
-		private float mResizeWidth = 1f;
+		private float mResizeWidth = 539f / 1099f;
 
 		/// <summary>
 		/// Required designer variable.

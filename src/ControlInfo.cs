@@ -13,6 +13,8 @@ namespace PelviRel
         private ListView listView;
         private ColumnHeader columnHeaderName;
         private ColumnHeader columnHeaderValue;
+        private ContextMenuStrip contextMenuStrip;
+        private ToolStripMenuItem menuItemCheckUpdate;
 
         public ControlInfo()
         {
@@ -47,7 +49,7 @@ namespace PelviRel
             group = AddGroup("Licencja");
             Add(group, "Firma", Expert.mCompanyName);
             Add(group, "Adres", Expert.mCompanyAddress);
-            Add(group, "NIP", Expert.mCompanyNumber);
+            Add(group, "Numer klienta", Expert.mCompanyNumber);
             Add(group, "Rodzaj", Expert.mTrial ? "Wersja próbna, pozostało " + Expert.GetTrialDaysInfo() : "Pełna");
             Add(group, "Moduł RCP", Expert.IsActiveModuleRcp() ? "Tak" : "Nie");
             Add(group, "Moduł fotorejestracji", Expert.IsActiveModulePhoto() ? "Tak" : "Nie");
@@ -74,6 +76,17 @@ namespace PelviRel
             return date <= new DateTime(2000, 1, 1) ? "" : date.ToString("yyyy-MM-dd");
         }
 
+        /// <summary>
+        /// Asks the update server for a newer version; Expert.CheckUpdate shows the answer or its
+        /// own error.
+        /// </summary>
+        private void menuItemCheckUpdate_Click(object sender, EventArgs e)
+        {
+            Cursor = Cursors.WaitCursor;
+            Expert.CheckUpdate();
+            Cursor = Cursors.Default;
+        }
+
         private ListViewGroup AddGroup(string name)
         {
             ListViewGroup group = new ListViewGroup(name);
@@ -93,6 +106,9 @@ namespace PelviRel
             this.listView = new ListView();
             this.columnHeaderName = new ColumnHeader();
             this.columnHeaderValue = new ColumnHeader();
+            this.contextMenuStrip = new ContextMenuStrip();
+            this.menuItemCheckUpdate = new ToolStripMenuItem();
+            this.contextMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // listView
@@ -104,6 +120,7 @@ namespace PelviRel
             this.listView.Name = "listView";
             this.listView.TabIndex = 0;
             this.listView.View = View.Details;
+            this.listView.ContextMenuStrip = this.contextMenuStrip;
             // 
             // columnHeaderName
             // 
@@ -115,6 +132,18 @@ namespace PelviRel
             this.columnHeaderValue.Text = "Wartość";
             this.columnHeaderValue.Width = 400;
             // 
+            // contextMenuStrip
+            // 
+            this.contextMenuStrip.Items.AddRange(new ToolStripItem[] { this.menuItemCheckUpdate });
+            this.contextMenuStrip.Name = "contextMenuStrip";
+            // 
+            // menuItemCheckUpdate
+            // 
+            this.menuItemCheckUpdate.Image = Properties.Resources.MenuItemUpdate;
+            this.menuItemCheckUpdate.Name = "menuItemCheckUpdate";
+            this.menuItemCheckUpdate.Text = "Sprawdź aktualizację";
+            this.menuItemCheckUpdate.Click += new EventHandler(this.menuItemCheckUpdate_Click);
+            // 
             // ControlInfo
             // 
             this.AutoScaleDimensions = new SizeF(6F, 13F);
@@ -122,6 +151,7 @@ namespace PelviRel
             this.Controls.Add(this.listView);
             this.Name = "ControlInfo";
             this.Size = new Size(626, 274);
+            this.contextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
         }
     }

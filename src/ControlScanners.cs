@@ -541,6 +541,9 @@ namespace PelviRel
                     // Uruchom wątek
                     mThread.Start(new object[] { mScanner, filename });
                 }
+
+            // Without a controller of that type no worker ends the batch, so it ends here.
+            if (Scanner.GetCount(type) == 0) UpdateScannersFinish();
         }
 
         void UpdateScanner(object data)

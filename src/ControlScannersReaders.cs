@@ -234,6 +234,7 @@ namespace PelviRel
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.cDataView.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.cDataView.ContextMenuStrip = this.contextMenuStrip;
             this.cDataView.Location = new System.Drawing.Point(3, 3);
             this.cDataView.Name = "cDataView";
             this.cDataView.Size = new System.Drawing.Size(634, 314);

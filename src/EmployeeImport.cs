@@ -117,6 +117,7 @@ namespace PelviRel
             }
             file.Close();
             file.Dispose();
+            Helper.SetUpdated(ref Employee.mUpdated);
             // The file is deleted only after every line has been processed, so a finished import
             // is not repeated.
             File.Delete(mNewFile);
@@ -182,6 +183,7 @@ namespace PelviRel
             }
             file.Close();
             file.Dispose();
+            Helper.SetUpdated(ref Employee.mUpdated);
             File.Delete(mExemptFile);
         }
         /// <summary>
@@ -201,6 +203,7 @@ namespace PelviRel
                 group.mId = groupId;
                 group.mName = name;
                 Group.mList.Add(group);
+                Helper.SetUpdated(ref Group.mUpdated);
                 return groupId;
             }
             else

@@ -20,9 +20,23 @@ namespace PelviRel
         public const string mFilterExcel = "Arkusz XML programu Excel (*.xml)|*.xml";
         public const string mFilterPdf = "Dokument PDF (*.pdf)|*.pdf";
 
+        /// <summary>
+        /// A screen's export: its table as a spreadsheet, or its active template as a PDF, which
+        /// is made here, so false tells the screen to write no spreadsheet.
+        /// </summary>
         public static bool ShowSaveFileDialog()
         {
-            return ShowSaveFileDialog(mFilterExcel);
+            if (!ShowSaveFileDialog(mFilterExcel + "|" + mFilterPdf)) return false;
+            if (!mFilename.EndsWith(".pdf", StringComparison.OrdinalIgnoreCase)) return true;
+            try
+            {
+                Template.MakePdf(FormMain.mModule.GetTemplateActiveFullname());
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show(FormMain.mInstance, "Nie można zapisać pliku \"" + mFilename + "\"!\n" + e.Message, "PDF", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            return false;
         }
 
         public static bool ShowSaveFileDialog(string filter)

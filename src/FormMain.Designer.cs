@@ -429,12 +429,14 @@ namespace PelviRel
             this.Controls.Add(this.toolStripModule);
             this.Controls.Add(this.labelModuleTitle);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.KeyPreview = true;
             this.MinimumSize = new System.Drawing.Size(660, 430);
             this.Name = "FormMain";
             this.Text = "Control Expert 3.0";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormMain_FormClosing);
             this.Load += new System.EventHandler(this.FormMain_Load);
             this.Resize += new System.EventHandler(this.FormMain_Resize);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FormMain_KeyDown);
             this.panelToolBarButtons.ResumeLayout(false);
             this.panelToolBar.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pictureBoxToolBarDown)).EndInit();

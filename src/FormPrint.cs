@@ -155,7 +155,7 @@ namespace PelviRel
             // FormPrint
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
-            ClientSize = new Size(640, 800);
+            ClientSize = new Size(600, 560);
             Controls.Add(printPreviewControl);
             Controls.Add(toolStrip);
             Icon = Properties.Resources.AppSmall;

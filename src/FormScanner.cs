@@ -7,8 +7,9 @@ using System.Windows.Forms;
 namespace PelviRel
 {
     /// <summary>
-    /// Edits a controller: active flag, address and description. The address is an IPv4 address,
-    /// optionally with ":port", and no other controller may have it. OK stores the controller.
+    /// Edits a controller: active flag, address and description, and adds its passages. The
+    /// address is an IPv4 address, optionally with ":port", and no other controller may have it.
+    /// OK stores the controller.
     /// </summary>
     public class FormScanner : Form
     {
@@ -19,6 +20,7 @@ namespace PelviRel
         private TextBox textBoxIp;
         private Label labelDescription;
         private TextBox textBoxDescription;
+        private Button buttonAddItem;
         private Button buttonOk;
         private Button buttonCancel;
         private System.ComponentModel.IContainer components = null;
@@ -92,6 +94,22 @@ namespace PelviRel
             DialogResult = DialogResult.OK;
         }
 
+        /// <summary>
+        /// A new passage on the first free port of this controller, set up and stored by
+        /// FormScannerItem.
+        /// </summary>
+        private void buttonAddItem_Click(object sender, EventArgs e)
+        {
+            if (mScanner.GetReader() == 0)
+            {
+                MessageBox.Show(this, "Wszystkie porty kontrolera są zajęte.", "Przejście", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            ScannerItem item = new ScannerItem();
+            item.mScanner = mScanner;
+            new FormScannerItem(item).ShowDialog(this);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -108,6 +126,7 @@ namespace PelviRel
             this.textBoxIp = new System.Windows.Forms.TextBox();
             this.labelDescription = new System.Windows.Forms.Label();
             this.textBoxDescription = new System.Windows.Forms.TextBox();
+            this.buttonAddItem = new System.Windows.Forms.Button();
             this.buttonOk = new System.Windows.Forms.Button();
             this.buttonCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -141,9 +160,17 @@ namespace PelviRel
             this.textBoxDescription.Name = "textBoxDescription";
             this.textBoxDescription.Size = new System.Drawing.Size(212, 20);
             this.textBoxDescription.TabIndex = 2;
+            // buttonAddItem
+            this.buttonAddItem.Location = new System.Drawing.Point(78, 94);
+            this.buttonAddItem.Name = "buttonAddItem";
+            this.buttonAddItem.Size = new System.Drawing.Size(212, 23);
+            this.buttonAddItem.TabIndex = 5;
+            this.buttonAddItem.Text = "Dodaj przejście";
+            this.buttonAddItem.UseVisualStyleBackColor = true;
+            this.buttonAddItem.Click += new System.EventHandler(this.buttonAddItem_Click);
             // buttonOk
             this.buttonOk.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(238)));
-            this.buttonOk.Location = new System.Drawing.Point(175, 98);
+            this.buttonOk.Location = new System.Drawing.Point(175, 128);
             this.buttonOk.Name = "buttonOk";
             this.buttonOk.Size = new System.Drawing.Size(115, 23);
             this.buttonOk.TabIndex = 3;
@@ -152,7 +179,7 @@ namespace PelviRel
             this.buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
             // buttonCancel
             this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.buttonCancel.Location = new System.Drawing.Point(12, 98);
+            this.buttonCancel.Location = new System.Drawing.Point(12, 128);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.Size = new System.Drawing.Size(115, 23);
             this.buttonCancel.TabIndex = 4;
@@ -163,12 +190,13 @@ namespace PelviRel
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.buttonCancel;
-            this.ClientSize = new System.Drawing.Size(302, 133);
+            this.ClientSize = new System.Drawing.Size(302, 163);
             this.Controls.Add(this.checkBoxActive);
             this.Controls.Add(this.labelIp);
             this.Controls.Add(this.textBoxIp);
             this.Controls.Add(this.labelDescription);
             this.Controls.Add(this.textBoxDescription);
+            this.Controls.Add(this.buttonAddItem);
             this.Controls.Add(this.buttonOk);
             this.Controls.Add(this.buttonCancel);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;

@@ -33,7 +33,6 @@ namespace PelviRel
         private ToolStripButton toolStripText;
         private ToolStripButton toolStripTable;
         private ToolStripButton toolStripImage;
-        private ToolStripButton toolStripPdf;
         private Panel panelPage;
         private Panel panelTop;
         private Panel panelMain;
@@ -191,23 +190,6 @@ namespace PelviRel
             AddItem(new ControlTemplateImage(mTemplate));
         }
 
-        /// <summary>
-        /// The template as it stands, filled with the screen's current data, saved as a PDF.
-        /// </summary>
-        private void toolStripPdf_Click(object sender, EventArgs e)
-        {
-            if (!Export.ShowSaveFileDialog(Export.mFilterPdf)) return;
-            try
-            {
-                mTemplate.MakePdf();
-                MessageBox.Show(this, "Plik \"" + Export.mFilename + "\" został zapisany.", "PDF", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, "Nie można zapisać pliku \"" + Export.mFilename + "\"!\n" + ex.Message, "PDF", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            }
-        }
-
         private void panelSection_MouseDown(object sender, MouseEventArgs e)
         {
             SetSection((Panel)sender);
@@ -250,7 +232,6 @@ namespace PelviRel
             toolStripText = new ToolStripButton();
             toolStripTable = new ToolStripButton();
             toolStripImage = new ToolStripButton();
-            toolStripPdf = new ToolStripButton();
             panelPage = new Panel();
             panelTop = new Panel();
             panelMain = new Panel();
@@ -260,7 +241,7 @@ namespace PelviRel
             SuspendLayout();
             // toolStrip
             toolStrip.GripStyle = ToolStripGripStyle.Hidden;
-            toolStrip.Items.AddRange(new ToolStripItem[] { toolStripSave, toolStripSettings, new ToolStripSeparator(), toolStripText, toolStripTable, toolStripImage, new ToolStripSeparator(), toolStripPdf });
+            toolStrip.Items.AddRange(new ToolStripItem[] { toolStripSave, toolStripSettings, new ToolStripSeparator(), toolStripText, toolStripTable, toolStripImage });
             toolStrip.Name = "toolStrip";
             // toolStripSave
             toolStripSave.Image = Properties.Resources.MenuItemUpdate;
@@ -287,11 +268,6 @@ namespace PelviRel
             toolStripImage.Name = "toolStripImage";
             toolStripImage.Text = "Obraz";
             toolStripImage.Click += new EventHandler(toolStripImage_Click);
-            // toolStripPdf
-            toolStripPdf.Image = Properties.Resources.MenuItemExport;
-            toolStripPdf.Name = "toolStripPdf";
-            toolStripPdf.Text = "Zapisz PDF";
-            toolStripPdf.Click += new EventHandler(toolStripPdf_Click);
             // panelPage
             panelPage.AutoScroll = true;
             panelPage.BackColor = SystemColors.ControlDark;

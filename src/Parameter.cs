@@ -84,7 +84,7 @@ namespace PelviRel
                     case "ControlExpertPassword": Settings.mPassword = Helper.Decode(p.mValue); break;
                     case "EventsAuthorizationCard": Settings.mEventsAuthorizationCard = Helper.ToBool(p.mValue); break;
                     case "NewCardBitsNoCheck": Settings.mNewCardBitsNoCheck = Helper.ToBool(p.mValue); break;
-                    case "EmployeeImport": EmployeeImport.mActive = Helper.ToBool(p.mValue); break;
+                    case "EmployeeImportActive": EmployeeImport.mActive = Helper.ToBool(p.mValue); break;
                     case "EmployeeImportNewFile": EmployeeImport.mNewFile = p.mValue; break;
                     case "EmployeeImportNewGroup": EmployeeImport.mNewGroup = p.mValue; break;
                     case "EmployeeImportExemptFile": EmployeeImport.mExemptFile = p.mValue; break;

@@ -354,8 +354,8 @@ namespace PelviRel
 
             /* Szybkie przejście nie wyświetlonych stron */
             if ( document.PrinterSettings.FromPage > 1 )
-                while ( mPageIndex < document.PrinterSettings.FromPage )
-                    PrintPageGhost();
+                for ( int page = 1; page < document.PrinterSettings.FromPage; page++ )
+                    if ( !PrintPageGhost() ) break;
         }
         //----------------------------------------------------------------------------------
         private void BeginPrint()
@@ -380,7 +380,7 @@ namespace PelviRel
                 if ( !item.Print( e.Graphics, mMarginLeft, mMarginTop + mTopHeight, GetPageHeight() - mMarginBottom - mBottomHeight, ref nextRowY ) )
                 {
                     mPrinting = item;
-                    e.HasMorePages = mPageIndex > e.PageSettings.PrinterSettings.ToPage ? false : true;
+                    e.HasMorePages = mPageIndex >= e.PageSettings.PrinterSettings.ToPage ? false : true;
                     return;
                 }
             }

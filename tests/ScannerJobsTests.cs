@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using PelviRel;
+using Xunit;
+
+namespace PelviRel.Tests
+{
+    public class ScannerJobsTests
+    {
+        [Fact]
+        public void FirmwareUpdateAndReaderZoneReachTheDevice()
+        {
+            using (ScannerDevice device = new ScannerDevice())
+            {
+                Scanner scanner = new Scanner();
+                scanner.mIp = "127.0.0.1:" + device.mPort;
+                string file = Path.Combine(Path.GetTempPath(), "GRXControl v.1.2.grx");
+                File.WriteAllBytes(file, new byte[300]);
+                try
+                {
+                    Assert.True(scanner.Update(file));
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+                Assert.Contains("aktualizacja: GRXControl v.1.2.grx (300 B)", device.Send("info"));
+
+                // A reader zone for today that leaves the present hour out refuses a card allowed always.
+                Assert.True(scanner.ConnectManager());
+                Assert.True(scanner.SetCard(0x754EB3, 1, "1", ""));
+                Assert.EndsWith("a:1", device.Send("event 754EB3 1"));
+                Assert.True(scanner.SetTimeZone(1, (int)DateTime.Now.DayOfWeek + 1, DateTime.Now.Hour < 12 ? "23:00-23:59" : "00:00-00:59"));
+                scanner.DisconnectManager();
+                Assert.EndsWith("a:0", device.Send("event 754EB3 1"));
+
+                Assert.True(scanner.SendOneCommand("reboot"));
+            }
+        }
+    }
+
+    [Collection("SqlServer")]
+    public class ScannerJobsEventTests
+    {
+        public ScannerJobsEventTests(SqlServerFixture fixture)
+        {
+            fixture.Apply();
+        }
+
+        [Fact]
+        public void SystemStartConnectsTheScannersThatAnswer()
+        {
+            using (ScannerDevice device = new ScannerDevice())
+            {
+                Scanner live = new Scanner();
+                live.mIp = "127.0.0.1:" + device.mPort;
+                Scanner dead = new Scanner();
+                dead.mIp = "127.0.0.1:1";
+                Scanner.mList.Add(live);
+                Scanner.mList.Add(dead);
+                try
+                {
+                    Scanner.Start();
+                    for (int i = 0; i < 50 && live.mEvents.mState != ScannerSocket.State.Connected; i++) Thread.Sleep(100);
+                    Assert.Equal(ScannerSocket.State.Connected, live.mEvents.mState);
+                    Assert.StartsWith("Control v.", live.Info);
+                    Assert.NotEqual(ScannerSocket.State.Connected, dead.mEvents.mState);
+                }
+                finally
+                {
+                    Scanner.Stop();
+                    while (Scanner.StillWorking()) Thread.Sleep(100);
+                    Scanner.mList.Remove(live);
+                    Scanner.mList.Remove(dead);
+                }
+                Assert.Equal(ScannerSocket.State.Disconnected, live.mEvents.mState);
+            }
+        }
+
+        static Scanner ScannerWithPassage(bool doorExpert)
+        {
+            Scanner scanner = new Scanner();
+            scanner.mId = 77;
+            scanner.mDescription = "Brama";
+            ScannerItem item = new ScannerItem();
+            item.mScanner = scanner;
+            item.mReader = 2;
+            item.mDescription = "Wejście główne";
+            item.mModeRCP1 = item.GetModeRCP("Wejście");
+            item.mDoorExpert = doorExpert;
+            scanner.mItems.Add(item);
+            return scanner;
+        }
+
+        [Fact]
+        public void CardEventIsShownOnTheMonitoringScreen()
+        {
+            Assert.True(SqlBase.InitEvent());
+            ControlMonitoring monitoring = new ControlMonitoring();
+            monitoring.Init();
+
+            Assert.True(ScannerWithPassage(false).AddEvent(DateTime.Now.ToString("yyyyMMddHHmmss") + ",c:754EB3,b:26,r:2,a:0"));
+            typeof(ControlMonitoring).GetMethod("UpdateData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(monitoring, null);
+
+            ControlDataView view = (ControlDataView)typeof(ControlMonitoring).GetField("cDataView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(monitoring);
+            DataViewRow row = view.mRows[0];
+            Assert.Equal(new[] { "Brama", "Wejście główne", "Wejście", "Karta nieznana (754EB3) - brak uprawnień" },
+                new[] { row.mCells[1].mText, row.mCells[2].mText, row.mCells[3].mText, row.mCells[4].mText });
+        }
+
+        [Fact]
+        public void ViewServerHandsDoorKeeperEventsToItsClients()
+        {
+            Assert.True(SqlBase.InitEvent());
+            ViewServer.Start();
+            Door.Start();
+            try
+            {
+                using (TcpClient client = new TcpClient("127.0.0.1", 15100))
+                {
+                    client.ReceiveTimeout = 5000;
+                    byte[] buffer = new byte[1024];
+                    int count = client.GetStream().Read(buffer, 0, buffer.Length);
+                    Assert.Equal(5, System.Text.Encoding.ASCII.GetString(buffer, 0, count).Split(',').Length);
+                }
+
+                DateTime time = DateTime.Now;
+                Assert.True(ScannerWithPassage(true).AddEvent(time.ToString("yyyyMMddHHmmss") + ",c:754EB3,b:26,r:2,a:1"));
+                string line = time.ToString("yyyyMMddHHmmss") + ",77,0,7687859,0";
+                bool found = false;
+                for (ListSmart<ViewEvent>.Node node = ViewServer.mEvents.mFirst; node != null && !found; node = node.mNext)
+                    found = System.Text.Encoding.Default.GetString(node.mData.mData) == line;
+                Assert.True(found);
+            }
+            finally
+            {
+                Door.Stop();
+                ViewServer.Stop();
+            }
+        }
+    }
+}
