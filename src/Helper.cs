@@ -37,21 +37,21 @@ namespace PelviRel
         #region DATES
 
         /// <summary>
-        /// Date and time to the second, e.g. "20210629 07:17:27". SQL Server reads this
-        /// unseparated form as a datetime whatever the login's language and date format.
+        /// Date and time to the second, e.g. "2021-06-29 07:17:27", as the screens show it and as
+        /// the where clauses give it to SQL Server.
         /// </summary>
         public static string ToDateTimeFull(DateTime dateTime)
         {
-            return dateTime.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture);
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
-        /// Date and time to the minute, e.g. "20210629 07:17", in the same language-independent
-        /// form as ToDateTimeFull.
+        /// Date and time to the minute, e.g. "2021-06-29 07:17", in the same form as
+        /// ToDateTimeFull.
         /// </summary>
         public static string ToDateTime(DateTime dateTime)
         {
-            return dateTime.ToString("yyyyMMdd HH:mm", CultureInfo.InvariantCulture);
+            return dateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -267,7 +267,9 @@ namespace PelviRel
 
             using (Bitmap bitmap = new Bitmap(form.Width, form.Height))
             {
-                form.DrawToBitmap(bitmap, new Rectangle(0, 0, form.Width, form.Height));
+                // The screen itself is copied, so the picture holds every child control as shown.
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    graphics.CopyFromScreen(form.Left, form.Top, 0, 0, bitmap.Size);
                 bitmap.Save(filename, ImageFormat.Png);
             }
         }

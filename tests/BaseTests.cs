@@ -155,8 +155,8 @@ namespace PelviRel.Tests
                 Thread.CurrentThread.CurrentCulture = culture;
 
                 DateTime dateTime = new DateTime(2021, 6, 29, 7, 17, 27);
-                Assert.Equal("20210629 07:17:27", Helper.ToDateTimeFull(dateTime));
-                Assert.Equal("20210629 07:17", Helper.ToDateTime(dateTime));
+                Assert.Equal("2021-06-29 07:17:27", Helper.ToDateTimeFull(dateTime));
+                Assert.Equal("2021-06-29 07:17", Helper.ToDateTime(dateTime));
                 Assert.Equal("2021-06-29", Helper.ToDate(dateTime));
 
                 // The trial data stores ToDate and reads it back with DateTime.Parse.

@@ -59,12 +59,12 @@ namespace PelviRel.Tests
         {
             Grid grid = EventsGrid();
             // The first sortable column sorts at first: dates in time order, not text order.
-            Assert.Equal(new[] { "20231231 23:59:59", "20240115 12:00:00", "20240302 08:00:00", "20240302 09:05:00" }, Column(grid, 0));
+            Assert.Equal(new[] { "2023-12-31 23:59:59", "2024-01-15 12:00:00", "2024-03-02 08:00:00", "2024-03-02 09:05:00" }, Column(grid, 0));
 
             grid.Size = new System.Drawing.Size(600, 300);
             grid.UpdateData();
             grid.MouseDownAt(10, 5);
-            Assert.Equal("20240302 09:05:00", grid.mRows[0].mCells[0].mText);
+            Assert.Equal("2024-03-02 09:05:00", grid.mRows[0].mCells[0].mText);
             Assert.Equal(0, grid.mRows[0].mIndex);
         }
 
