@@ -391,7 +391,7 @@ namespace PelviRel.Tests
             try
             {
                 using FormScanner form = new FormScanner(scanner);
-                Get<TextBox>(form, "textBoxIp").Text = "192.168.1";
+                Get<TextBox>(form, "textBoxIp").Text = "127.0.0";
                 Refused(form, "buttonOk_Click");
                 Assert.Equal("127.0.0.1", scanner.mIp);
             }
@@ -453,7 +453,7 @@ namespace PelviRel.Tests
         public void ScannerAddMoreRefusesWrongNetwork()
         {
             using FormScannerAddMore form = new FormScannerAddMore();
-            Get<ComboBox>(form, "comboBoxNetwork").Text = "192.168";
+            Get<ComboBox>(form, "comboBoxNetwork").Text = "127.0";
             Assert.Equal(1, Run(form, "buttonFind_Click"));
             Assert.True(Get<Button>(form, "buttonFind").Enabled);
         }
