@@ -64,7 +64,7 @@ namespace PelviRel.Tests
                 try
                 {
                     Scanner.Start();
-                    for (int i = 0; i < 50 && live.mEvents.mState != ScannerSocket.State.Connected; i++) Thread.Sleep(100);
+                    for (int i = 0; i < 50 && (live.mEvents.mState != ScannerSocket.State.Connected || live.Info == ""); i++) Thread.Sleep(100);
                     Assert.Equal(ScannerSocket.State.Connected, live.mEvents.mState);
                     Assert.StartsWith("Control v.", live.Info);
                     Assert.NotEqual(ScannerSocket.State.Connected, dead.mEvents.mState);
