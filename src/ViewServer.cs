@@ -38,11 +38,6 @@ namespace PelviRel
         //----------------------------------------------------------------------------------
         private static void WaitForClient()
         {
-            for ( int i = 0; i < 10000; i++ )
-                mEvents.Add( new ViewEvent( "20150609154423,0,1,2,3" ) );
-            
-            new Thread( NewEvent ).Start();
-
             try
             {
                 while ( mWorking )
@@ -53,15 +48,6 @@ namespace PelviRel
             }
             catch
             {
-            }
-        }
-
-        private static void NewEvent()
-        {
-            while ( mWorking )
-            {
-                mEvents.Add( new ViewEvent( "20150609154423,0,1,2,3" ) );
-                Thread.Sleep( 50 );
             }
         }
 
@@ -101,6 +87,7 @@ namespace PelviRel
             {
                 while ( mWorking )
                 {
+                    if ( mEvent == null ) mEvent = ViewServer.mEvents.mFirst;
                     if ( mEvent != null )
                     {
                         if ( mMoveNext )

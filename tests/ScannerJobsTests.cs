@@ -119,21 +119,16 @@ namespace PelviRel.Tests
             Door.Start();
             try
             {
+                // A client connected before the card gets the registration as its first message.
                 using (TcpClient client = new TcpClient("127.0.0.1", 15100))
                 {
                     client.ReceiveTimeout = 5000;
+                    DateTime time = DateTime.Now;
+                    Assert.True(ScannerWithPassage(true).AddEvent(time.ToString("yyyyMMddHHmmss") + ",c:754EB3,b:26,r:2,a:1"));
                     byte[] buffer = new byte[1024];
                     int count = client.GetStream().Read(buffer, 0, buffer.Length);
-                    Assert.Equal(5, System.Text.Encoding.ASCII.GetString(buffer, 0, count).Split(',').Length);
+                    Assert.Equal(time.ToString("yyyyMMddHHmmss") + ",77,0,7687859,0", System.Text.Encoding.ASCII.GetString(buffer, 0, count));
                 }
-
-                DateTime time = DateTime.Now;
-                Assert.True(ScannerWithPassage(true).AddEvent(time.ToString("yyyyMMddHHmmss") + ",c:754EB3,b:26,r:2,a:1"));
-                string line = time.ToString("yyyyMMddHHmmss") + ",77,0,7687859,0";
-                bool found = false;
-                for (ListSmart<ViewEvent>.Node node = ViewServer.mEvents.mFirst; node != null && !found; node = node.mNext)
-                    found = System.Text.Encoding.Default.GetString(node.mData.mData) == line;
-                Assert.True(found);
             }
             finally
             {
