@@ -207,12 +207,12 @@ namespace PelviRel
             // If To is at midnight, this extends it to 23:59:59 of that day so the last day is
             // included.
             DateTime to = cPeriod.To.Add( new TimeSpan( 23, 59, 59 ) );
-            // Select loads the whole period into AccessControlEvent.mList. Employee and scanner
-            // filtering happen here in memory.
+            // Select loads the period into AccessControlEvent.mList, or keeps a cached wider range;
+            // Get takes the period out of it. Employee and scanner filtering happen here in memory.
             AccessControlEvent.Select( from, to );
 
             cDataView.ClearData();
-            foreach( AccessControlEvent evt in AccessControlEvent.mList ) {
+            foreach( AccessControlEvent evt in AccessControlEvent.Get( from, to ) ) {
                 // A null filter matches every event.
                 if( ( mEmployee == null || mEmployee != null && mEmployee.mId == evt.mEmployee )
                     && ( mScanner == null || mScanner != null && mScanner.mId == evt.mScanner ) )

@@ -141,7 +141,7 @@ namespace PelviRel
             cDataView.ClearData();
             foreach(AccessControlEvent evt in AccessControlEvent.mListLog)
             {
-                if((mScanner == null) || ((mScanner != null) && (mScanner.mId == evt.mScanner)))
+                if(evt.mDateTime >= from && evt.mDateTime <= to && ((mScanner == null) || ((mScanner != null) && (mScanner.mId == evt.mScanner))))
                     AddRow(evt);
             }
         

@@ -140,10 +140,10 @@ namespace PelviRel
         {
             base.ShowModule();
 
-            // Rows are rebuilt only when TimeZone.mUpdated has changed since the last fill.
-            if (mUpdated != TimeZone.mUpdated)
+            // Rows are rebuilt only when ScannerItem.mUpdated has changed since the last fill.
+            if (mUpdated != ScannerItem.mUpdated)
             {
-                mUpdated = TimeZone.mUpdated;
+                mUpdated = ScannerItem.mUpdated;
                 Fill();
             }
 

@@ -89,6 +89,8 @@ namespace PelviRel
             // textBox
             textBox.BorderStyle = BorderStyle.None;
             textBox.ContextMenuStrip = contextMenuStrip;
+            // Mono's TextBox holds its own edit menu, which would win over the strip.
+            textBox.ContextMenu = null;
             textBox.Dock = DockStyle.Fill;
             textBox.Multiline = true;
             textBox.Name = "textBox";

@@ -80,7 +80,11 @@ namespace PelviRel
             dialog.AllowPrintToFile = false;
             dialog.AllowSelection = false;
             if (dialog.ShowDialog(this) == DialogResult.OK)
+            {
+                // Under Mono the preview leaves its own controller on the document.
+                Document.PrintController = new StandardPrintController();
                 Document.Print();
+            }
         }
 
         private void toolStripPrev_Click(object sender, EventArgs e)

@@ -149,6 +149,7 @@ namespace PelviRel
 
         public void Delete()
         {
+            foreach (ScannerItem item in mItems) item.Delete();
             Delete(mTable);
             mList.Remove(this);
             Helper.SetUpdated(ref mUpdated);

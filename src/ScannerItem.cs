@@ -199,6 +199,12 @@ namespace PelviRel
             Helper.SetUpdated(ref mUpdated);
         }
 
+        public void Delete()
+        {
+            Delete(mTable);
+            Helper.SetUpdated(ref mUpdated);
+        }
+
         public void UpdateTimeZone(int index)
         {
             int field = (int)Base.TimeZone1 + index;

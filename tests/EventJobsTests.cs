@@ -64,6 +64,41 @@ namespace PelviRel.Tests
         }
 
         /// <summary>
+        /// After a whole month was shown, the photo and log screens show for one day of it only that
+        /// day's rows.
+        /// </summary>
+        [Fact]
+        public void PhotoAndLogScreensListOnlyTheChosenPeriod()
+        {
+            foreach (DateTime time in new[] { new DateTime(2019, 3, 5, 7, 0, 0), new DateTime(2019, 3, 20, 7, 0, 0) })
+                foreach (int type in new[] { 0, 1 })
+                    Assert.True(SqlBase.InsertEvent("insert into AccessControlEvents (DateTime, Type, CardNumber, Employee, Scanner, ScannerItem, State, Authorize) " +
+                        "values (@DateTime, @Type, 0, 0, 1, 1, 0, 1)", new SqlParameter("@DateTime", time), new SqlParameter("@Type", type)));
+            AccessControlEvent.SelectClear();
+            ControlModule[] screens = { new ControlEventPhoto(), new ControlScannerLogs() };
+            foreach (ControlModule screen in screens)
+            {
+                screen.Init();
+                Assert.Equal(2, Show(screen, new DateTime(2019, 3, 1), new DateTime(2019, 3, 31)).Count);
+                DataViewRow row = Assert.Single(Show(screen, new DateTime(2019, 3, 5), new DateTime(2019, 3, 5)));
+                Assert.Equal("2019-03-05 07:00:00", row.mCells[0].mText);
+            }
+        }
+
+        /// <summary>
+        /// "Pokaż" on a screen with its period set to the given days; the rows it lists.
+        /// </summary>
+        static System.Collections.Generic.List<DataViewRow> Show(ControlModule screen, DateTime from, DateTime to)
+        {
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            ControlPeriod period = (ControlPeriod)screen.GetType().GetField("cPeriod", field).GetValue(screen);
+            ((DateTimePicker)typeof(ControlPeriod).GetField("dateTimePickerFrom", field).GetValue(period)).Value = from;
+            ((DateTimePicker)typeof(ControlPeriod).GetField("dateTimePickerTo", field).GetValue(period)).Value = to;
+            screen.GetType().GetMethod("buttonShow_Click", field).Invoke(screen, new object[] { null, EventArgs.Empty });
+            return ((ControlDataView)screen.GetType().GetField("cDataView", field).GetValue(screen)).mRows;
+        }
+
+        /// <summary>
         /// The passage camera's snapshot stored for a registration is the photo the photo screen
         /// finds for that event.
         /// </summary>

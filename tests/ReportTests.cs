@@ -2,8 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using PdfSharp.Pdf;
 using PdfSharp.Pdf.Advanced;
@@ -113,6 +115,33 @@ namespace PelviRel.Tests
             Assert.Equal(150, Regex.Matches(text, @"Pracownik\d+").Count);
             Assert.Contains("strona" + document.PageCount, text);
             File.Delete(Export.mFilename);
+        }
+
+        /// <summary>
+        /// A right click on the template editor's text item opens the item's own menu (fields,
+        /// alignments, font, remove), not the text box's edit menu.
+        /// </summary>
+        [Fact]
+        public void TextItemRightClickOpensItsOwnMenu()
+        {
+            const BindingFlags field = BindingFlags.Instance | BindingFlags.NonPublic;
+            ControlTemplateText item = new ControlTemplateText(new Template(new ReportModule()));
+            TextBox box = (TextBox)typeof(ControlTemplateText).GetField("textBox", field).GetValue(item);
+            ContextMenuStrip menu = (ContextMenuStrip)typeof(ControlTemplateItem).GetField("contextMenuStrip", field).GetValue(item);
+            bool opened = false;
+            menu.Opening += (sender, e) => opened = true;
+            using (Form form = new Form())
+            {
+                form.Controls.Add(item);
+                form.Show();
+                // A right click (WM_CONTEXTMENU) opens the control's ContextMenu, where there is
+                // one, before its strip; Mono keeps the text box's own edit menu there, hidden from
+                // the property, and would hold the click in that menu's loop.
+                Assert.Null(typeof(Control).GetField("context_menu", field).GetValue(box));
+                typeof(Control).GetMethod("WndProc", field).Invoke(box, new object[] { Message.Create(box.Handle, 0x7B, box.Handle, (IntPtr)(-1)) });
+                menu.Close();
+            }
+            Assert.True(opened);
         }
 
         [Fact]

@@ -111,6 +111,38 @@ namespace PelviRel.Tests
                 new[] { row.mCells[1].mText, row.mCells[2].mText, row.mCells[3].mText, row.mCells[4].mText });
         }
 
+        /// <summary>
+        /// The scanner time-zones tab lists a passage once it is added; a removed scanner takes its
+        /// passages off the tab and out of the database.
+        /// </summary>
+        [Fact]
+        public void TimeZonesTabFollowsThePassagesOfTheScanners()
+        {
+            if (FormMain.mInstance == null) FormMain.mInstance = new FormMain();
+            Scanner scanner = new Scanner();
+            scanner.mIp = "127.0.0.1:1";
+            scanner.Insert();
+            ControlScannersTimeZones tab = new ControlScannersTimeZones();
+            ControlDataView view = (ControlDataView)typeof(ControlScannersTimeZones).GetField("cDataView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tab);
+            tab.ShowModule();
+            int rows = view.mRows.Count;
+
+            ScannerItem item = new ScannerItem();
+            item.mScanner = scanner;
+            item.mReader = 1;
+            item.Insert();
+            tab.ShowModule();
+            Assert.Equal(rows + 1, view.mRows.Count);
+
+            scanner.Delete();
+            tab.ShowModule();
+            Assert.Equal(rows, view.mRows.Count);
+            Assert.True(SqlBase.Select("ScannerItems", new[] { "Scanner" }, "Scanner='" + scanner.mId + "'"));
+            bool stored = SqlBase.Read();
+            SqlBase.CloseSelect();
+            Assert.False(stored);
+        }
+
         [Fact]
         public void ViewServerHandsDoorKeeperEventsToItsClients()
         {
