@@ -15,8 +15,8 @@ namespace PelviRel
     {
         public enum Base { DateTime, Type, CardNumber, Employee, Scanner, ScannerItem, State, Authorize };
         private static string mTable = "AccessControlEvents";
-        private static string[] mFields = new string[] { "DateTime", "CardNumber", "Employee", "Scanner", "ScannerItem", "State", "Authorize" };
-        private static string[] mFieldsLog = new string[] { "DateTime", "Type", "Scanner", "ScannerItem", "State", "State", "Authorize" };
+        private static string[] mFields = new string[] { "DateTime", "Type", "CardNumber", "Employee", "Scanner", "ScannerItem", "State", "Authorize" };
+        private static string[] mFieldsLog = new string[] { "DateTime", "Type", "Scanner", "ScannerItem", "State", "Authorize" };
 
         public DateTime mDateTime = new DateTime(1900, 1, 1); // Biezaca data i czas
         public int mType = 0;
@@ -179,12 +179,13 @@ namespace PelviRel
                         // one.
                         item.mId = GetInt(0);
                         item.mDateTime = GetDateTime(1);
-                        item.mCardNumber = GetLong(2);
-                        item.mEmployee = GetInt(3);
-                        item.mScanner = GetInt(4);
-                        item.mScannerItem = GetInt(5);
-                        item.mState = GetShort(6);
-                        item.mAuthorize = GetShort(7);
+                        item.mType = GetByte(2);
+                        item.mCardNumber = GetLong(3);
+                        item.mEmployee = GetInt(4);
+                        item.mScanner = GetInt(5);
+                        item.mScannerItem = GetInt(6);
+                        item.mState = GetShort(7);
+                        item.mAuthorize = GetShort(8);
                         item.SetBase(item.SetData());
                         mList.Add(item);
                     }
@@ -207,11 +208,13 @@ namespace PelviRel
                     AccessControlEvent item = new AccessControlEvent();
                     item.mId = GetInt(0);
                     item.mDateTime = GetDateTime(1);
-                    item.mCardNumber = GetLong(2);
-                    item.mEmployee = GetInt(3);
-                    item.mScanner = GetInt(4);
-                    item.mScannerItem = GetInt(5);
-                    item.mState = GetShort(6);
+                    item.mType = GetByte(2);
+                    item.mCardNumber = GetLong(3);
+                    item.mEmployee = GetInt(4);
+                    item.mScanner = GetInt(5);
+                    item.mScannerItem = GetInt(6);
+                    item.mState = GetShort(7);
+                    item.mAuthorize = GetShort(8);
                     mList.Add(item);
                 }
                 CloseSelect();

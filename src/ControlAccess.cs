@@ -308,20 +308,27 @@ namespace PelviRel
 			// one.
 			FormMain.ToolStripInfoTimerEnable("Uprawniam karty ({0}/{1})", mCopies.Count);
 			Scanner.InitThreads();
-            foreach (Scanner scanner in Scanner.mList)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                if (!scanner.mActive) //aktywne
-                    continue;
-				// One thread per active scanner. Each thread writes only the cells whose column
-				// belongs to its scanner.
-				Thread thread = new Thread(new ParameterizedThreadStart(SetCardsScanner));
-				// Registered before Start, so the thread's own Remove always finds it.
-				lock (Scanner.mManagerLock)
-				{
-					Scanner.mThreads.Add(thread);
+                foreach (Scanner scanner in Scanner.mList)
+                {
+                    if (!scanner.mActive) //aktywne
+                        continue;
+					// One thread per active scanner. Each thread writes only the cells whose column
+					// belongs to its scanner.
+					Thread thread = new Thread(new ParameterizedThreadStart(SetCardsScanner));
+					// Registered before Start, so the thread's own Remove always finds it.
+					lock (Scanner.mManagerLock)
+					{
+						Scanner.mThreads.Add(thread);
+					}
+					thread.Start(scanner);
 				}
-				thread.Start(scanner);
-			}
+            }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount() == 0) SetCardsScannersFinish();
 		}
 
 		private void SetCardsScanner(object data)
@@ -418,7 +425,9 @@ namespace PelviRel
 
 		private void CopyCell(object sender, DataViewCell copy, DataViewCell paste)
 		{
-			mCopies.Add(paste, copy.mText);
+			// The cell shows a time zone by its code; the value sent and stored is the one kept
+			// for the copied reader, "0", "1" or the time zone's name.
+			mCopies.Add(paste, ((AccessControl)copy.mTag).mReaders[((ScannerItem)copy.mColumn.mTag).mReader - 1]);
 		}
 
 		private void CopyCellsFinished(object sender)
@@ -508,19 +517,26 @@ namespace PelviRel
 			FormMain.Block();
 			FormMain.ToolStripInfoTimerEnable("Test połączenia w kontrolerach ({0}/{1})", Scanner.GetCount(ScannerState.Control));
 			Scanner.InitThreads();
-			foreach (Scanner scanner in Scanner.mList)
-            {
-                if (!scanner.mActive) //aktywne
-                    continue;
-                if (scanner.mType != ScannerState.Control) //tylko kontrolery
-                    continue;
-				Thread thread = new Thread(new ParameterizedThreadStart(ActualizationScannerTest));
-				lock (Scanner.mManagerLock)
-				{
-					Scanner.mThreads.Add(thread);
+			// The threads are added under the lock that each takes to leave the list, so none
+			// can find it empty, and end the batch, before the last one is added.
+			lock (Scanner.mManagerLock)
+			{
+				foreach (Scanner scanner in Scanner.mList)
+                {
+                    if (!scanner.mActive) //aktywne
+                        continue;
+                    if (scanner.mType != ScannerState.Control) //tylko kontrolery
+                        continue;
+					Thread thread = new Thread(new ParameterizedThreadStart(ActualizationScannerTest));
+					lock (Scanner.mManagerLock)
+					{
+						Scanner.mThreads.Add(thread);
+					}
+					thread.Start(scanner);
 				}
-				thread.Start(scanner);
 			}
+			// Without a controller to send to no worker ends the batch, so it ends here.
+			if (Scanner.GetCount(ScannerState.Control) == 0) ActualizationScannersTestFinish();
 		}
 
 		private void ActualizationScannerTest(object data)
@@ -554,19 +570,26 @@ namespace PelviRel
 				FormMain.Block();
 				FormMain.ToolStripInfoTimerEnable("Aktualizacja danych w kontrolerach ({0}/{1})", Scanner.GetCount(ScannerState.Control));
 				Scanner.InitThreads();
-				foreach (Scanner scanner in Scanner.mList)
-                {
-                    if (!scanner.mActive) //aktywne
-                        continue;
-                    if (scanner.mType != ScannerState.Control) //tylko kontrolery
-                        continue;
-					Thread thread = new Thread(new ParameterizedThreadStart(ActualizationScanner));
-					lock (Scanner.mManagerLock)
-					{
-						Scanner.mThreads.Add(thread);
+				// The threads are added under the lock that each takes to leave the list, so none
+				// can find it empty, and end the batch, before the last one is added.
+				lock (Scanner.mManagerLock)
+				{
+					foreach (Scanner scanner in Scanner.mList)
+                    {
+                        if (!scanner.mActive) //aktywne
+                            continue;
+                        if (scanner.mType != ScannerState.Control) //tylko kontrolery
+                            continue;
+						Thread thread = new Thread(new ParameterizedThreadStart(ActualizationScanner));
+						lock (Scanner.mManagerLock)
+						{
+							Scanner.mThreads.Add(thread);
+						}
+						thread.Start(scanner);
 					}
-					thread.Start(scanner);
 				}
+				// Without a controller to send to no worker ends the batch, so it ends here.
+				if (Scanner.GetCount(ScannerState.Control) == 0) ActualizationScannersFinish();
 			}
 			else
 				MessageBox.Show("Nie można zaktualizować danych ponieważ nie ma poprawnego połączenia ze wszystkimi kontrolerami." + Scanner.GetErrors(), "Aktualizacja danych", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -272,22 +272,29 @@ namespace PelviRel
             FormMain.ToolStripInfoTimerEnable("Aktualizuję strefę czasową kart ({0}/{1})", mCopies.Count * Scanner.GetActives());
             Scanner.InitThreads();
 
-            foreach (Scanner scanner in Scanner.mList)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                if (scanner.mActive)
+                foreach (Scanner scanner in Scanner.mList)
                 {
-                    Thread thread = new Thread(UpdateScanner);
-                    
-                    // Threads are registered under mManagerLock, the same lock each thread takes
-                    // to remove itself.
-                    lock (Scanner.mManagerLock)
+                    if (scanner.mActive)
                     {
-                        Scanner.mThreads.Add(thread);
-                    }
+                        Thread thread = new Thread(UpdateScanner);
+                    
+                        // Threads are registered under mManagerLock, the same lock each thread takes
+                        // to remove itself.
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
 
-                    thread.Start(scanner);
+                        thread.Start(scanner);
+                    }
                 }
             }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount() == 0) UpdateScannersFinish();
         }
 
         /// <summary>
@@ -376,20 +383,27 @@ namespace PelviRel
             FormMain.ToolStripInfoTimerEnable("Usuwam strefę czasową kart ({0}/{1})", mRemoveTimeZones.Count * Scanner.GetActives());
             Scanner.InitThreads();
 
-            foreach (Scanner scanner in Scanner.mList)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                if (scanner.mActive)
+                foreach (Scanner scanner in Scanner.mList)
                 {
-                    Thread thread = new Thread(RemoveTimeZone);
-                    
-                    lock (Scanner.mManagerLock)
+                    if (scanner.mActive)
                     {
-                        Scanner.mThreads.Add(thread);
-                    }
+                        Thread thread = new Thread(RemoveTimeZone);
+                    
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
 
-                    thread.Start(scanner);
+                        thread.Start(scanner);
+                    }
                 }
             }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount() == 0) RemoveTimeZoneScannersFinish();
         }
 
         /// <summary>

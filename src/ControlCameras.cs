@@ -125,6 +125,7 @@ namespace PelviRel
 					// of the three outlives the others.
 					cCamera.mCamera.Delete();
 					panelCameras.Controls.Remove( cCamera );
+					cCamera.Dispose();
 					cDataView.RemoveRow( row );
 				}
 

@@ -311,6 +311,7 @@ namespace PelviRel
             {
                 StreamReader streamReader = new StreamReader(File.OpenRead(openFileDialog.FileName));
                 string[] numbers = streamReader.ReadToEnd().Split(new Char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                streamReader.Close();
                 int numberError = 0;
                 int numberRepeated = 0;
                 int numberCounted = 0;
@@ -351,9 +352,10 @@ namespace PelviRel
                     }
                     Card card = new Card();
                     card.mNumber = scannedNumber;
-                    // The short number is the hex value of the line's text from its fifth
-                    // character onward, so a line must be longer than four characters.
-                    card.mNumberShort = long.Parse(number.Substring(4), NumberStyles.HexNumber);
+                    // The short number is the card field of a 26-bit read, the low 16 bits of the
+                    // number, as for a card read on a scanner; for an eight-digit hex line these
+                    // are its digits from the fifth onward.
+                    card.mNumberShort = Helper.GetNumber26Bits(scannedNumber);
                     // Virtual numbers are consecutive from the chosen start and zero-padded to at
                     // least three digits. Starting at 7 gives "007", "008" and so on, and a start
                     // of 1000 gives "1000".
@@ -420,25 +422,33 @@ namespace PelviRel
         #region  SCANNERS
 
         /// <summary>
-        /// Blocks the main form and starts one thread per active controller. Each thread is added
-        /// to the shared list before it starts, so a fast thread cannot find the list empty while
-        /// others are still being queued.
+        /// Blocks the main form and starts one thread per active controller. The threads are added
+        /// to the shared list under its lock, so a fast thread cannot find the list empty while
+        /// others are still being queued; without an active controller the finish step runs at
+        /// once.
         /// </summary>
         private void RemoveCardFromScanners()
         {
             FormMain.Block();
             FormMain.ToolStripInfoTimerEnable("Usuwam kartę z kontrolerów ({0}/{1})", Scanner.GetCount());
             Scanner.InitThreads();
-            foreach (Scanner scanner in Scanner.mList)
-                if (scanner.mActive)
-                {
-                    Thread thread = new Thread(RemoveCardFromScanner);
-                    lock (Scanner.mManagerLock)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
+            {
+                foreach (Scanner scanner in Scanner.mList)
+                    if (scanner.mActive)
                     {
-                        Scanner.mThreads.Add(thread);
+                        Thread thread = new Thread(RemoveCardFromScanner);
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
+                        thread.Start(scanner);
                     }
-                    thread.Start(scanner);
-                }
+            }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount() == 0) RemoveCardFromScannersFinish();
         }
 
         /// <summary>
@@ -519,16 +529,21 @@ namespace PelviRel
             FormMain.Block();
             FormMain.ToolStripInfoTimerEnable("Aktualizuję kod karty w kontrolerach ({0}/{1})", count);
             Scanner.InitThreads();
-            foreach (Scanner scanner in Scanner.mList)
-                if (scanner.mActive && AccessControl.IsAssigned(scanner, card))
-                {
-                    Thread thread = new Thread(SetCardCodeInScanner);
-                    lock (Scanner.mManagerLock)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
+            {
+                foreach (Scanner scanner in Scanner.mList)
+                    if (scanner.mActive && AccessControl.IsAssigned(scanner, card))
                     {
-                        Scanner.mThreads.Add(thread);
+                        Thread thread = new Thread(SetCardCodeInScanner);
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
+                        thread.Start(new object[] { scanner, card });
                     }
-                    thread.Start(new object[] { scanner, card });
-                }
+            }
         }
 
         /// <summary>

@@ -193,6 +193,8 @@ public partial class ControlEmployees : ControlModule
             }
             else
             {
+                // The employee left the shown group, so Fill and FillSearch no longer list it.
+                mEmployees.Remove               (form.mEmployee);
                 cDataView.RemoveRow             (row);
                 cDataView.ClearSelections       ();
                 cDataView.UpdateData            ();
@@ -314,16 +316,19 @@ public partial class ControlEmployees : ControlModule
         if (MessageBox.Show(this, "Czy na pewno chcesz usunąć pracownika?", "Usuń",
                                    MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
         {
-            // Each selected employee is deleted before its row is removed; the selection is
-            // cleared only after the loop.
+            // Each selected employee is deleted before its row is removed, and leaves mEmployees,
+            // so Fill and FillSearch do not list it again; the selection is cleared only after
+            // the loop.
             foreach (DataViewItem item in cDataView.mSelection)
             {
                 DataViewRow row = item.ToRow();
                 ((Employee)row.mTag!).Delete();
+                mEmployees.Remove((Employee)row.mTag!);
                 cDataView.RemoveRow(row);
             }
             cDataView.ClearSelections();
             cDataView.UpdateData   ();
+            CountEmployees();
         }
     }
 

@@ -281,15 +281,20 @@ namespace PelviRel
             Int32 index = 4;
             if( mEmployee != null )
                 index--;
+            // A row has 2 to 4 cells (see FillTable); a field past them, such as the start, end,
+            // time and quantity this screen has no columns for, is empty.
+            List<DataViewCell> cells = cDataView.mRows[ row ].mCells;
+            Func<int, string> cell = i => i < cells.Count ? cells[ i ].mText : "";
 
             switch( data ) {
                 case "#data": return cDataView.mRows[ row ].mCells[ 0 ].mText;
-                case "#pracownik": return cDataView.mRows[ row ].mCells[ 1 ].mText;
+                // Pracownik is the last column, and there is none with one employee chosen.
+                case "#pracownik": return mEmployee == null ? cells[ cells.Count - 1 ].mText : "";
                 case "#zlecenie": return cDataView.mRows[ row ].mCells[ mEmployee == null ? 2 : 1 ].mText;
-                case "#rozpoczęcie": return cDataView.mRows[ row ].mCells[ index ].mText;
-                case "#zakończenie": return cDataView.mRows[ row ].mCells[ index + 1 ].mText;
-                case "#czas": return cDataView.mRows[ row ].mCells[ index + 2 ].mText;
-                case "#ilość": return cDataView.mRows[ row ].mCells[ index + 3 ].mText;
+                case "#rozpoczęcie": return cell( index );
+                case "#zakończenie": return cell( index + 1 );
+                case "#czas": return cell( index + 2 );
+                case "#ilość": return cell( index + 3 );
             }
             return "";
         }

@@ -66,7 +66,8 @@ namespace PelviRel {
                             // An early return here leaves mInitData true, so the timer keeps
                             // ticking but does nothing; initialisation stays halted until
                             // something resets the flag.
-                            if (new FormBase().ShowDialog(FormMain.mInstance) != DialogResult.OK) return;
+                            using (FormBase form = new FormBase())
+                                if (form.ShowDialog(FormMain.mInstance) != DialogResult.OK) return;
                         }
                         SqlBase.InitPhoto();
                         SetInitData("Wczytanie parametrów...", InitType.Parameters);
@@ -267,6 +268,11 @@ namespace PelviRel {
         protected override void Dispose(bool disposing) {
             if (disposing && components != null) {
                 components.Dispose();
+            }
+            if (disposing) {
+                mFont.Dispose();
+                mBrushActivating.Dispose();
+                mBrushActivated.Dispose();
             }
             base.Dispose(disposing);
         }

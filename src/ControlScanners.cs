@@ -246,10 +246,11 @@ namespace PelviRel
 
         private void contextMenuStrip_Opening(object sender, CancelEventArgs e)
         {
-            // Edit, remove and connection test need at least one selected row.
+            // Edit, remove, connection test and restart need at least one selected row.
             menuItemEdit.Enabled = cDataView.mSelection.Count == 0 ? false : true;
             menuItemRemove.Enabled = cDataView.mSelection.Count == 0 ? false : true;
             menuItemTestConnection.Enabled = cDataView.mSelection.Count == 0 ? false : true;
+            menuItemReboot.Enabled = cDataView.mSelection.Count == 0 ? false : true;
         }
 
         private void menuItemAdd_Click(object sender, EventArgs e)
@@ -313,18 +314,23 @@ namespace PelviRel
             Scanner.InitThreads();
 
             // Twórz wątek dla każdego kontrolera
-            foreach(Scanner mScanner in mScannersAdd)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                Thread mThread = new Thread(AddScanner);
-
-                // Dodaj wątek do tablicy
-                lock (Scanner.mManagerLock)
+                foreach(Scanner mScanner in mScannersAdd)
                 {
-                    Scanner.mThreads.Add(mThread);
-                }
+                    Thread mThread = new Thread(AddScanner);
 
-                // Uruchom wątek
-                mThread.Start(mScanner);
+                    // Dodaj wątek do tablicy
+                    lock (Scanner.mManagerLock)
+                    {
+                        Scanner.mThreads.Add(mThread);
+                    }
+
+                    // Uruchom wątek
+                    mThread.Start(mScanner);
+                }
             }
         }
 
@@ -487,9 +493,9 @@ namespace PelviRel
                 // Sprawdź nazwę
                 int i = mName.IndexOf("v.");
                 // && binds tighter than ||, so the file is rejected when "v." is missing or when
-                // neither "GRXControl" nor "GRXUtility" appears. For example, a name containing
+                // neither "GRXControl" nor "GRXReader" appears. For example, a name containing
                 // both "GRXControl" and "v." passes.
-                if (i == -1 || mName.Substring(i) == "" || mName.IndexOf("GRXControl") == -1 && mName.IndexOf("GRXUtility") == -1)
+                if (i == -1 || mName.Substring(i) == "" || mName.IndexOf("GRXControl") == -1 && mName.IndexOf("GRXReader") == -1)
                 {
                     MessageBox.Show(this, "Nieprawidłowy plik z aktualizacją!", "Aktualizacja oprogramowania", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -524,23 +530,28 @@ namespace PelviRel
             Scanner.InitThreads();
 
             // Twórz wątek dla każdego kontrolera
-            foreach (Scanner mScanner in Scanner.mList)
-                if (mScanner.mType == type && mScanner.mActive)
-                {
-                    // ParameterizedThreadStart takes a single object, so the scanner and file path
-                    // travel as an object[] in that order. UpdateScanner unpacks them by the same
-                    // indices.
-                    Thread mThread = new Thread(UpdateScanner);
-
-                    // Dodaj wątek do tablicy
-                    lock (Scanner.mManagerLock)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
+            {
+                foreach (Scanner mScanner in Scanner.mList)
+                    if (mScanner.mType == type && mScanner.mActive)
                     {
-                        Scanner.mThreads.Add(mThread);
-                    }
+                        // ParameterizedThreadStart takes a single object, so the scanner and file path
+                        // travel as an object[] in that order. UpdateScanner unpacks them by the same
+                        // indices.
+                        Thread mThread = new Thread(UpdateScanner);
 
-                    // Uruchom wątek
-                    mThread.Start(new object[] { mScanner, filename });
-                }
+                        // Dodaj wątek do tablicy
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(mThread);
+                        }
+
+                        // Uruchom wątek
+                        mThread.Start(new object[] { mScanner, filename });
+                    }
+            }
 
             // Without a controller of that type no worker ends the batch, so it ends here.
             if (Scanner.GetCount(type) == 0) UpdateScannersFinish();

@@ -212,23 +212,30 @@ namespace PelviRel
             FormMain.ToolStripInfoTimerEnable("Aktualizuję strefę czasową ({0}/{1})", mCopies.Count);
             Scanner.InitThreads();
 
-            foreach (Scanner scanner in Scanner.mList)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                if (scanner.mActive)
+                foreach (Scanner scanner in Scanner.mList)
                 {
-                    // There is one thread per active controller, and each writes only the cells of
-                    // its own passages.
-                    Thread thread = new Thread(UpdateScanner);
-                    // The thread is added to mThreads before Start. Otherwise a fast thread could
-                    // find the list empty and finish the batch while others are still being
-                    // started.
-                    lock (Scanner.mManagerLock)
+                    if (scanner.mActive)
                     {
-                        Scanner.mThreads.Add(thread);
+                        // There is one thread per active controller, and each writes only the cells of
+                        // its own passages.
+                        Thread thread = new Thread(UpdateScanner);
+                        // The thread is added to mThreads before Start, so its own Remove finds
+                        // it; the lock around the loop keeps a fast thread from finding the list
+                        // empty while others are still being started.
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
+                        thread.Start(scanner);
                     }
-                    thread.Start(scanner);
                 }
             }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount() == 0) UpdateDataFinish();
         }
 
         private void UpdateScanner(object data)
@@ -321,18 +328,25 @@ namespace PelviRel
             FormMain.ToolStripInfoTimerEnable("Test połączenia w kontrolerach ({0}/{1})", Scanner.GetCount(ScannerState.Control));
             Scanner.InitThreads();
 
-            foreach (Scanner scanner in Scanner.mList)
+            // The threads are added under the lock that each takes to leave the list, so none
+            // can find it empty, and end the batch, before the last one is added.
+            lock (Scanner.mManagerLock)
             {
-                if (scanner.mActive && scanner.mType == ScannerState.Control)
+                foreach (Scanner scanner in Scanner.mList)
                 {
-                    Thread thread = new Thread(ActualizationScannerTest);
-                    lock (Scanner.mManagerLock)
+                    if (scanner.mActive && scanner.mType == ScannerState.Control)
                     {
-                        Scanner.mThreads.Add(thread);
+                        Thread thread = new Thread(ActualizationScannerTest);
+                        lock (Scanner.mManagerLock)
+                        {
+                            Scanner.mThreads.Add(thread);
+                        }
+                        thread.Start(scanner);
                     }
-                    thread.Start(scanner);
                 }
             }
+            // Without a controller to send to no worker ends the batch, so it ends here.
+            if (Scanner.GetCount(ScannerState.Control) == 0) ActualizationScannersTestFinish();
         }
 
         private void ActualizationScannerTest(object data)
@@ -373,18 +387,25 @@ namespace PelviRel
                     FormMain.ToolStripInfoTimerEnable("Aktualizacja danych w kontrolerach ({0}/{1})", Scanner.GetCount(ScannerState.Control));
                     Scanner.InitThreads();
 
-                    foreach (Scanner scanner in Scanner.mList)
+                    // The threads are added under the lock that each takes to leave the list, so
+                    // none can find it empty, and end the batch, before the last one is added.
+                    lock (Scanner.mManagerLock)
                     {
-                        if (scanner.mActive && scanner.mType == ScannerState.Control)
+                        foreach (Scanner scanner in Scanner.mList)
                         {
-                            Thread thread = new Thread(ActualizationScanner);
-                            lock (Scanner.mManagerLock)
+                            if (scanner.mActive && scanner.mType == ScannerState.Control)
                             {
-                                Scanner.mThreads.Add(thread);
+                                Thread thread = new Thread(ActualizationScanner);
+                                lock (Scanner.mManagerLock)
+                                {
+                                    Scanner.mThreads.Add(thread);
+                                }
+                                thread.Start(scanner);
                             }
-                            thread.Start(scanner);
                         }
                     }
+                    // Without a controller to send to no worker ends the batch, so it ends here.
+                    if (Scanner.GetCount(ScannerState.Control) == 0) ActualizationScannersFinish();
                 }
                 else
                     MessageBox.Show("Nie można zaktualizować danych ponieważ nie ma poprawnego połączenia ze wszystkimi kontrolerami." + Scanner.GetErrors(),

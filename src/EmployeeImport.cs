@@ -93,10 +93,11 @@ namespace PelviRel
                 // Employees whose Number already exists are left untouched.
                 if (result == null)
                 {
-                    // The insert and ident_current run in one batch and return the new Id. A null
-                    // result stops the import and keeps the file, so the next run retries it, and
-                    // rows already inserted are then found by Number and skipped.
-                    result = SqlBase.ExecuteScalarEmployee(String.Format("insert into Employees (Name,Surname,Number,[Group]) values ('{0}','{1}',{2},{3}) select ident_current ('Employees')", Escape(values[0]), Escape(values[1]), values[2], groupId));
+                    // The insert and scope_identity run in one batch and return the Id of this
+                    // insert, whatever other clients insert meanwhile. A null result stops the
+                    // import and keeps the file, so the next run retries it, and rows already
+                    // inserted are then found by Number and skipped.
+                    result = SqlBase.ExecuteScalarEmployee(String.Format("insert into Employees (Name,Surname,Number,[Group]) values ('{0}','{1}',{2},{3}) select scope_identity()", Escape(values[0]), Escape(values[1]), values[2], groupId));
                     if (result != null)
                     {
                         Employee employee = new Employee();
@@ -195,7 +196,7 @@ namespace PelviRel
             object result = SqlBase.ExecuteScalarEmployee(String.Format("select Id from Groups where Name='{0}'", Escape(name)));
             if (result != null)
                 return Convert.ToInt32(result);
-            result = SqlBase.ExecuteScalarEmployee(String.Format("insert into Groups (Name) values ('{0}') select ident_current ('Groups')", Escape(name)));
+            result = SqlBase.ExecuteScalarEmployee(String.Format("insert into Groups (Name) values ('{0}') select scope_identity()", Escape(name)));
             if (result != null)
             {
                 int groupId = Convert.ToInt32(result);

@@ -559,7 +559,10 @@ namespace PelviRel
                 {
                     System.Diagnostics.Process.Start("support.exe");
                 }
-                catch { }
+                catch (Exception exc)
+                {
+                    MessageBox.Show(FormMain.mInstance, "Nie można uruchomić programu wsparcia technicznego.\n\n" + exc.Message, "Wsparcie techiczne", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
             else
                 MessageBox.Show(FormMain.mInstance, "Zakończył się okres wsparcia technicznego. Aby móc dalej Państwu świadczyć usługę wsparcia techicznego należy ją przedłużyć na kolejny okres.", "Wsparcie techiczne", MessageBoxButtons.OK, MessageBoxIcon.Information);

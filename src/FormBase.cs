@@ -135,14 +135,15 @@ namespace PelviRel {
     private bool TestConnection(string login, string password, string baseExpert) {
       Cursor = Cursors.WaitCursor;
       try {
-        // mCsb is shared with TestServerConnection and CreateBase. Every field that either path
-        // sets is assigned again here so that no value from the other mode is left behind.
-        mCsb.IntegratedSecurity = false;
-        mCsb.DataSource = CreateBaseSource();
-        mCsb.InitialCatalog = baseExpert;
-        mCsb.UserID = login;
-        mCsb.Password = password;
-        using (SqlConnection connection = new SqlConnection(mCsb.ToString())) {
+        // A builder of its own: mCsb keeps the server account of TestServerConnection, which
+        // CreateBase still needs when this test fails.
+        SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder();
+        csb.IntegratedSecurity = false;
+        csb.DataSource = CreateBaseSource();
+        csb.InitialCatalog = baseExpert;
+        csb.UserID = login;
+        csb.Password = password;
+        using (SqlConnection connection = new SqlConnection(csb.ToString())) {
           connection.Open();
           connection.Close();
         }

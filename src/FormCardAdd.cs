@@ -386,11 +386,11 @@ namespace PelviRel
                 timerReadCards.Stop();
                 mScanner.ReadCardsOff();
                 mScanner.DisconnectManager();
-                // Frees the virtual numbers of the listed cards so the next session can hand them
-                // out again. The list is then cleared, so only rows already saved keep their
-                // numbers.
+                // Frees the virtual numbers of the listed new cards so the next session can hand
+                // them out again. The list is then cleared; stored cards keep their numbers.
                 foreach(DataViewRow row in cDataView.mRows)
-                    mCardNumbers.Remove(int.Parse(((Card)row.mTag).mVirtualNumber));
+                    if (((Card)row.mTag).mId == 0)
+                        mCardNumbers.Remove(int.Parse(((Card)row.mTag).mVirtualNumber));
                 cDataView.ClearData();
                 cDataView.UpdateData();
                 SetState(false);
@@ -537,8 +537,10 @@ namespace PelviRel
             foreach (DataViewRow row in cDataView.mSelection)
             {
                 // The virtual number must parse as an int; otherwise int.Parse throws, and this
-                // path assumes every row number is numeric. The number goes back to the free pool.
-                mCardNumbers.Remove(int.Parse(((Card)row.mTag).mVirtualNumber));
+                // path assumes every row number is numeric. A new card's number goes back to the
+                // free pool; a stored card keeps its own.
+                if (((Card)row.mTag).mId == 0)
+                    mCardNumbers.Remove(int.Parse(((Card)row.mTag).mVirtualNumber));
                 cDataView.RemoveRow(row);
             }
             cDataView.ClearSelections();

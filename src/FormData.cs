@@ -81,16 +81,18 @@ namespace PelviRel
                         form.Width = data.mWidth;
                         form.Height = data.mHeight;
                     }
-                    if (data.mLeft < 0)
-                        form.Left = 0;
-                    else if ((data.mLeft + form.Width) > SystemInformation.VirtualScreen.Width)
-                        form.Left = SystemInformation.VirtualScreen.Width - form.Width;
+                    // The virtual screen spans every monitor; its origin is negative where one
+                    // lies left of or above the primary one.
+                    if (data.mLeft < SystemInformation.VirtualScreen.Left)
+                        form.Left = SystemInformation.VirtualScreen.Left;
+                    else if ((data.mLeft + form.Width) > SystemInformation.VirtualScreen.Right)
+                        form.Left = SystemInformation.VirtualScreen.Right - form.Width;
                     else
                         form.Left = data.mLeft;
-                    if (data.mTop < 0)
-                        form.Top = 0;
-                    else if ((data.mTop + form.Height) > SystemInformation.VirtualScreen.Height)
-                        form.Top = SystemInformation.VirtualScreen.Height - form.Height;
+                    if (data.mTop < SystemInformation.VirtualScreen.Top)
+                        form.Top = SystemInformation.VirtualScreen.Top;
+                    else if ((data.mTop + form.Height) > SystemInformation.VirtualScreen.Bottom)
+                        form.Top = SystemInformation.VirtualScreen.Bottom - form.Height;
                     else
                         form.Top = data.mTop;
                     return;

@@ -337,7 +337,7 @@ namespace PelviRel
                 values += (i > 0 ? ", " : "") + "@P" + i;
                 command.Parameters.AddWithValue("@P" + i, (object)data[i] ?? DBNull.Value);
             }
-            command.CommandText = "insert into " + table + " (" + names + ") values (" + values + ") select ident_current('" + table + "')";
+            command.CommandText = "insert into " + table + " (" + names + ") values (" + values + ") select scope_identity()";
             object id = ExecuteScalar(command);
             if (id == null) return false;
             mId = Convert.ToInt32(id);

@@ -336,6 +336,7 @@ namespace PelviRel
 
                     if ( dialog.ShowDialog( FormMain.mInstance ) == DialogResult.OK )
                         document.Print();
+                    dialog.Dispose();
                 }
             }
             else
@@ -343,7 +344,9 @@ namespace PelviRel
                 FormPrint preview = new FormPrint();
                 preview.Document = document;
                 preview.ShowDialog( FormMain.mInstance );
+                preview.Dispose();
             }
+            document.Dispose();
         }
         //----------------------------------------------------------------------------------
         private void BeginPrint( object sender, PrintEventArgs e )

@@ -31,7 +31,10 @@ namespace PelviRel
 
             mWorking = false;
 
-            foreach ( ViewClient item in mClients ) item.Stop();
+            // The list is copied under its lock, as a client may connect or leave meanwhile.
+            ViewClient[] clients;
+            lock ( mClients ) clients = mClients.ToArray();
+            foreach ( ViewClient item in clients ) item.Stop();
             if ( mServer != null ) mServer.Stop();
             if ( mThread != null ) mThread.Abort();
         }
@@ -43,11 +46,14 @@ namespace PelviRel
                 while ( mWorking )
                 {
                     TcpClient client = mServer.AcceptTcpClient();
-                    mClients.Add( new ViewClient( client ) );
+                    lock ( mClients ) mClients.Add( new ViewClient( client ) );
                 }
             }
             catch
             {
+                // Accepting has failed or the server was stopped: either way it is no longer
+                // working, so a later Start starts it again.
+                Stop();
             }
         }
 
@@ -103,6 +109,13 @@ namespace PelviRel
                         {
                             mMoveNext = true;
                             continue;
+                        }
+                        else if ( !mClient.Connected )
+                        {
+                            // The client has gone: it leaves the server's list and its connection
+                            // and thread end.
+                            lock ( ViewServer.mClients ) ViewServer.mClients.Remove( this );
+                            Stop();
                         }
                     }
                     Thread.Sleep( 100 );

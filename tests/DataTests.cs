@@ -182,6 +182,22 @@ namespace PelviRel.Tests
             AccessControlEvent log = Assert.Single(AccessControlEvent.mListLog);
             Assert.Equal(1, log.mType);
             Assert.Equal(11, log.mState);
+            Assert.Equal(0, log.mAuthorize);
+
+            // An event written through its own Insert and Update keeps each value in its column.
+            AccessControlEvent written = new AccessControlEvent();
+            written.mDateTime = new DateTime(2031, 4, 21, 9, 0, 0);
+            written.mCardNumber = 4242L;
+            written.mScanner = 7;
+            written.mState = 3;
+            written.mAuthorize = 1;
+            written.Insert();
+            written.mAuthorize = 0;
+            written.Update(AccessControlEvent.Base.Authorize);
+            AccessControlEvent.SelectClear();
+            AccessControlEvent.Select(new DateTime(2031, 4, 21), new DateTime(2031, 4, 21, 23, 59, 59));
+            AccessControlEvent read = Assert.Single(AccessControlEvent.mList);
+            Assert.Equal(new object[] { 0, 4242L, 7, 3, 0 }, new object[] { read.mType, read.mCardNumber, read.mScanner, read.mState, read.mAuthorize });
         }
 
         static void InsertAccessControlEvent(DateTime dateTime, byte type, long card, short state, short authorize)

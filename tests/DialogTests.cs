@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using PelviRel;
@@ -15,28 +16,49 @@ namespace PelviRel.Tests
     public class DialogTests
     {
         /// <summary>
-        /// Closes every message box that opens while it lives and counts them.
+        /// Closes every message box that opens while it lives and counts them. Given answers, it
+        /// first clicks them one after another, each the button of that text in the window that
+        /// shows it: "Yes" in a question, "Open" in a file dialog, "Ok" in a dialog.
         /// </summary>
-        class MessageBoxes : IDisposable
+        internal class MessageBoxes : IDisposable
         {
             public int mCount = 0;
             Timer mTimer = new Timer();
+            Queue<string> mAnswers;
 
-            public MessageBoxes()
+            public MessageBoxes(params string[] answers)
             {
+                mAnswers = new Queue<string>(answers);
                 mTimer.Interval = 50;
                 mTimer.Tick += delegate
                 {
                     List<Form> forms = new List<Form>();
                     foreach (Form form in Application.OpenForms) forms.Add(form);
                     foreach (Form form in forms)
-                        if (form.GetType().Name.IndexOf("MessageBox", StringComparison.Ordinal) != -1)
+                    {
+                        bool box = form.GetType().Name.IndexOf("MessageBox", StringComparison.Ordinal) != -1;
+                        Button answer = mAnswers.Count > 0 ? Find(form, mAnswers.Peek()) : null;
+                        if (box) mCount++;
+                        if (answer != null)
                         {
-                            mCount++;
-                            form.Close();
+                            mAnswers.Dequeue();
+                            answer.PerformClick();
                         }
+                        else if (box) form.Close();
+                    }
                 };
                 mTimer.Start();
+            }
+
+            static Button Find(Control parent, string text)
+            {
+                foreach (Control control in parent.Controls)
+                {
+                    if (control is Button && control.Text == text && control.Visible && control.Enabled) return (Button)control;
+                    Button button = Find(control, text);
+                    if (button != null) return button;
+                }
+                return null;
             }
 
             public void Dispose()
@@ -46,18 +68,18 @@ namespace PelviRel.Tests
             }
         }
 
-        static T Get<T>(object owner, string name)
+        internal static T Get<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
         }
 
         /// <summary>
         /// Runs a handler of the dialog, e.g. "buttonOk_Click", and returns the message boxes it
-        /// showed.
+        /// showed; the answers are given as MessageBoxes gives them.
         /// </summary>
-        static int Run(object owner, string handler)
+        internal static int Run(object owner, string handler, params string[] answers)
         {
-            using (MessageBoxes boxes = new MessageBoxes())
+            using (MessageBoxes boxes = new MessageBoxes(answers))
             {
                 owner.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                     .Invoke(owner, new object[] { owner, EventArgs.Empty });
@@ -86,6 +108,30 @@ namespace PelviRel.Tests
             scanner.mIp = ip;
             Scanner.mList.Add(scanner);
             return scanner;
+        }
+
+        [Fact]
+        public void F9InTheLogWindowTakesAScreenshot()
+        {
+            if (FormMain.mInstance == null) FormMain.mInstance = new FormMain();
+            string saved = Settings.mDataPath;
+            Settings.mDataPath = Path.Combine(Path.GetTempPath(), "log-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                using (FormLog form = new FormLog())
+                {
+                    form.Show();
+                    ListView list = Get<ListView>(form, "listView");
+                    typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(list, new object[] { Message.Create(list.Handle, 0x100, (IntPtr)Keys.F9, IntPtr.Zero) });
+                }
+                Assert.Single(Directory.GetFiles(Path.Combine(Settings.mDataPath, "Zrzuty")));
+            }
+            finally
+            {
+                if (Directory.Exists(Settings.mDataPath)) Directory.Delete(Settings.mDataPath, true);
+                Settings.mDataPath = saved;
+            }
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Windows.Forms;
 using PelviRel;
 using Xunit;
 
@@ -49,7 +50,17 @@ namespace PelviRel.Tests
             Group.Select();
             Assert.Null(Group.Get(group.mId));
             Assert.Same(Group.mAny, employee.mGroup);
-            employee.Delete();
+
+            // Removed on the screen, the employee is not listed again when a search is typed and
+            // cleared.
+            ControlDataView view = DialogTests.Get<ControlDataView>(control, "cDataView");
+            view.Select(view.mRows[0]);
+            DialogTests.Run(control, "menuItemRemove_Click", "Yes");
+            TextBox search = DialogTests.Get<TextBox>(control, "textBoxSearch");
+            search.Text = "Kowalski";
+            search.Text = "";
+            Assert.Empty(view.mRows);
+            Assert.Null(Employee.Get(employee.mId));
         }
 
         // EmployeeImport is internal to the program, so its statics are reached by name.
@@ -107,21 +118,85 @@ namespace PelviRel.Tests
                 ScannerItem item = new ScannerItem();
                 item.mScanner = scanner;
                 item.mReader = 1;
+                // A stored card holds the first free number.
+                Card stored = new Card();
+                stored.mNumber = 0x75AEB4;
+                stored.mVirtualNumber = Card.GetFirstFreeCardNumber(Card.GetNumbers()).ToString("D3");
+                stored.Insert();
                 FormCardAdd form = new FormCardAdd();
+                ControlDataView view = DialogTests.Get<ControlDataView>(form, "cDataView");
+                try
+                {
+                    Assert.True(scanner.ConnectManager());
+                    Assert.True(scanner.ReadCardsOn(item));
+                    Assert.Equal("OK read", device.Send("event 75AEB3 1"));
+                    Assert.True(scanner.mManager.SendAndWaitForData("readcards"));
+                    form.NewCard(scanner.mManager.mReceived);
+                    Assert.True(scanner.mManager.SendAndWaitForData("readcards"));
+                    Assert.Equal("empty", scanner.mManager.mReceived);
+                    Assert.True(form.Exist(Helper.GetNumber32Bits(0x75AEB3)));
 
-                Assert.True(scanner.ConnectManager());
-                Assert.True(scanner.ReadCardsOn(item));
-                Assert.Equal("OK read", device.Send("event 75AEB3 1"));
-                Assert.True(scanner.mManager.SendAndWaitForData("readcards"));
-                form.NewCard(scanner.mManager.mReceived);
-                Assert.True(scanner.mManager.SendAndWaitForData("readcards"));
-                Assert.Equal("empty", scanner.mManager.mReceived);
-                scanner.ReadCardsOff();
-                scanner.DisconnectManager();
-
-                Assert.True(form.Exist(Helper.GetNumber32Bits(0x75AEB3)));
-                form.Dispose();
+                    // The stored card swiped and its row removed, or the reading stopped with it
+                    // listed: it keeps its number, which no new card gets.
+                    form.NewCard("75AEB4");
+                    view.Select(view.mRows[0]);
+                    DialogTests.Run(form, "buttonRemove_Click", "Yes");
+                    form.NewCard("75AEB5");
+                    Assert.NotEqual(stored.mVirtualNumber, view.mRows[0].mCells[0].mText);
+                    form.NewCard("75AEB4");
+                    typeof(FormCardAdd).GetField("mScanner", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, scanner);
+                    DialogTests.Run(form, "timerReadCards_Tick");
+                    Assert.NotEqual("OK read", device.Send("event 75AEB3 1"));
+                    form.NewCard("75AEB6");
+                    Assert.NotEqual(stored.mVirtualNumber, view.mRows[0].mCells[0].mText);
+                }
+                finally
+                {
+                    form.Dispose();
+                    stored.Delete();
+                }
             }
+        }
+
+        /// <summary>
+        /// Cards imported from a file are listed with their columns for printing; one removed
+        /// while no controller is active leaves the screen and the database at once.
+        /// </summary>
+        [Fact]
+        public void CardsImportedFromAFileAreListedAndRemoved()
+        {
+            if (FormMain.mInstance == null) FormMain.mInstance = new FormMain();
+            ControlCards cards = new ControlCards();
+            cards.Init();
+            FormMain.mInstance.SetModule(cards);
+            string shortNumber = (1000 + DateTime.Now.Millisecond).ToString();
+            string longNumber = "4" + Unique();
+            string file = Path.Combine(Path.GetTempPath(), "karty-" + Unique() + ".txt");
+            File.WriteAllText(file, shortNumber + "\r\n" + longNumber + "\r\n");
+            DialogTests.Get<OpenFileDialog>(cards, "openFileDialog").FileName = file;
+
+            Assert.Equal(1, DialogTests.Run(cards, "menuItemImport_Click", "Open", "Ok"));
+            File.Delete(file);
+            Card shortCard = Card.Get(long.Parse(shortNumber));
+            Card longCard = Card.Get(long.Parse(longNumber));
+            Assert.NotNull(shortCard);
+            Assert.Equal(Helper.GetNumber26Bits(long.Parse(longNumber)), longCard.mNumberShort);
+
+            ControlDataView view = DialogTests.Get<ControlDataView>(cards, "cDataView");
+            longCard.mEmployee = new Employee { mSurname = "Nowak", mName = "Ewa" };
+            cards.Fill();
+            int row = view.mRows.FindIndex(r => r.mTag == longCard);
+            Assert.Equal("Nowak Ewa", cards.GetTemplateTableData("", "#pracownik", row));
+            longCard.mEmployee = null;
+
+            view.Select(view.mRows.Find(r => r.mTag == shortCard));
+            DialogTests.Run(cards, "menuItemRemove_Click", "Yes");
+            Assert.True(cards.Enabled);
+            Assert.Null(view.mRows.Find(r => r.mTag == shortCard));
+            Card.mList.Clear();
+            Card.Select();
+            Assert.Null(Card.Get(long.Parse(shortNumber)));
+            Card.Get(long.Parse(longNumber)).Delete();
         }
     }
 }

@@ -53,6 +53,7 @@ namespace PelviRel.Tests
                 Assert.Equal(0, AccessControlEvent.Get(from, to).Find(e => e.mCardNumber == card.mNumber).mEmployee);
 
                 Assert.True(AccessControlEvent.AssignEmployeesToEvents() >= 1);
+                Assert.Equal(1, AccessControlEvent.mList.Find(e => e.mCardNumber == card.mNumber).mAuthorize);
                 AccessControlEvent.Select(from, to);
                 Assert.Equal(employee.mId, AccessControlEvent.Get(from, to).Find(e => e.mCardNumber == card.mNumber).mEmployee);
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -22,6 +23,19 @@ namespace PelviRel.Tests
             public void Click(int row, int column, Keys modifiers = Keys.None) { SelectItem(row, column, modifiers); }
             public void Key(Keys keys) { OnKeyDown(new KeyEventArgs(keys)); }
             public void MouseDownAt(int x, int y) { OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+        }
+
+        /// <summary>
+        /// The same click and key press on a screen's own grid.
+        /// </summary>
+        internal static void Click(ControlDataView grid, int row, int column, Keys modifiers = Keys.None)
+        {
+            typeof(ControlDataView).GetMethod("SelectItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { row, column, modifiers });
+        }
+
+        internal static void Key(ControlDataView grid, Keys keys)
+        {
+            typeof(ControlDataView).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { new KeyEventArgs(keys) });
         }
 
         static List<string> Column(ControlDataView grid, int column)

@@ -1,8 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.IO;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using PelviRel;
 using Xunit;
 
@@ -38,6 +40,55 @@ namespace PelviRel.Tests
                 Assert.EndsWith("a:0", device.Send("event 754EB3 1"));
 
                 Assert.True(scanner.SendOneCommand("reboot"));
+            }
+        }
+
+        /// <summary>
+        /// "Aktualizuj oprogramowanie" on the scanners screen sends a reader's update file to the
+        /// active reader controllers; restart is offered only for a chosen controller.
+        /// </summary>
+        [Fact]
+        public void ReaderUpdateFromTheScreenReachesTheDevice()
+        {
+            if (FormMain.mInstance == null) FormMain.mInstance = new FormMain();
+            using (ScannerDevice device = new ScannerDevice())
+            using (Form window = new Form())
+            using (DialogTests.MessageBoxes boxes = new DialogTests.MessageBoxes("Open"))
+            {
+                Scanner reader = new Scanner();
+                reader.mIp = "127.0.0.1:" + device.mPort;
+                reader.mType = ScannerState.Reader;
+                Scanner.mList.Add(reader);
+                string file = Path.Combine(Path.GetTempPath(), "GRXReader v.2.0.grx");
+                File.WriteAllBytes(file, new byte[100]);
+                try
+                {
+                    ControlScanners screen = new ControlScanners();
+                    window.Controls.Add(screen);
+                    window.Show();
+                    screen.Init();
+                    FormMain.mInstance.SetModule(screen);
+                    typeof(ControlScanners).GetMethod("contextMenuStrip_Opening", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(screen, new object[] { null, new CancelEventArgs() });
+                    Assert.False(DialogTests.Get<ToolStripMenuItem>(screen, "menuItemReboot").Enabled);
+
+                    DialogTests.Get<OpenFileDialog>(screen, "openFileDialogUpdate").FileName = file;
+                    typeof(ControlScanners).GetMethod("menuItemUpdate_Click", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(screen, new object[] { null, EventArgs.Empty });
+                    // The message that ends the update.
+                    for (int i = 0; i < 100 && boxes.mCount == 0; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(50);
+                    }
+                    Assert.True(screen.Enabled);
+                    Assert.Contains("aktualizacja: GRXReader v.2.0.grx (100 B)", device.Send("info"));
+                }
+                finally
+                {
+                    Scanner.mList.Remove(reader);
+                    File.Delete(file);
+                }
             }
         }
     }
@@ -161,6 +212,9 @@ namespace PelviRel.Tests
                     int count = client.GetStream().Read(buffer, 0, buffer.Length);
                     Assert.Equal(time.ToString("yyyyMMddHHmmss") + ",77,0,7687859,0", System.Text.Encoding.ASCII.GetString(buffer, 0, count));
                 }
+                // The client gone, the server lets it go.
+                for (int i = 0; i < 50 && ViewServer.mClients.Count > 0; i++) Thread.Sleep(100);
+                Assert.Empty(ViewServer.mClients);
             }
             finally
             {
